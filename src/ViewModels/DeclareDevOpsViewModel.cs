@@ -34,6 +34,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
 
         public string OsTargeted { get; set; }
 
+        [XmlIgnore]
         public IReadOnlyList<string> ServiceList { get; set; }
 
         public string CurrentService { get; set; }

@@ -1,0 +1,10 @@
+namespace QuavaNex.VisualStudio.Common.Infrastructure.CommandLine
+{
+	public class CommandPromptClientFactory
+	{
+		public CommandPromptClient GetNew()
+		{
+			return new CommandPromptClient();
+		}
+	}
+}
