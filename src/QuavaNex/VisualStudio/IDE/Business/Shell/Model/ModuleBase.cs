@@ -32,7 +32,7 @@ namespace QuavaNex.VisualStudio.IDE.Business.Shell.Model
 			get { return System.IO.Path.GetFileNameWithoutExtension(_name); }
 		}
 
-		public string Path
+		private string Path
 		{
 			get { return System.IO.Path.Combine(_framework.Path, _name); }
 		}
