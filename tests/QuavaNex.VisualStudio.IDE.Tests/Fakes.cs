@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using QuavaNex.VisualStudio.Common.Application.Services;
 using QuavaNex.VisualStudio.Common.Foundation.Services;
@@ -45,6 +46,13 @@ namespace QuavaNex.VisualStudio.IDE.Tests
 		public FileDialogResult ShowOpenFileDialog(FileType fileType, string defaultFileName)
 		{
 			return Result;
+		}
+	}
+
+	public class BrowserService : IBrowserService
+	{
+		public void OpenUri(Uri uri)
+		{
 		}
 	}
 }

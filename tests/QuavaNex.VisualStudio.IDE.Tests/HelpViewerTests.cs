@@ -57,13 +57,6 @@ namespace QuavaNex.VisualStudio.IDE.Tests
 			return new HelpViewerViewModel(service, new HelpViewerOptionViewModel(_dialog, _messages), _client, _messages, new BrowserService());
 		}
 
-		private class BrowserService : IBrowserService
-		{
-			public void OpenUri(Uri uri)
-			{
-			}
-		}
-
 		public void Dispose()
 		{
 			_temp.Dispose();

@@ -21,8 +21,7 @@ namespace QuavaNex.VisualStudio.IDE.Tests
 		/// </summary>
 		public string Write(string relativePath, string content)
 		{
-			var fileName = Folder(System.IO.Path.GetDirectoryName(relativePath));
-			fileName = System.IO.Path.Combine(fileName, System.IO.Path.GetFileName(relativePath));
+			var fileName = System.IO.Path.Combine(Folder(System.IO.Path.GetDirectoryName(relativePath)), System.IO.Path.GetFileName(relativePath));
 			File.WriteAllText(fileName, content);
 			return fileName;
 		}
