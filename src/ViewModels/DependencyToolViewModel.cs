@@ -90,8 +90,6 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
 				}
 				catch (Exception ex)
 				{
-					// The progress indicator is hidden here and again after the await, where the
-					// status is then cleared, so this message is overwritten.
 					ProgressVisibility = Visibility.Hidden;
 					Status = ex.Message;
 
@@ -182,10 +180,10 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
 					// skipping the reset below.
 					options.CancellationToken.ThrowIfCancellationRequested();
 				});
-			});
 
-			ProgressVisibility = Visibility.Hidden;
-			Status = "";
+				ProgressVisibility = Visibility.Hidden;
+				Status = "";
+			});
 		}
 
 		public string Workspace

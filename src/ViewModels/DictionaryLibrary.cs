@@ -127,16 +127,16 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
             if (text == null)
                 throw new ArgumentNullException("text");
 
-            // Unlike the single-field filters, this uses string.Contains, which is ordinal and
-            // case-sensitive, and a null field throws here.
+            // Each field is matched ignoring case, as in the single-field filters; a null field
+            // throws here.
             return !string.IsNullOrWhiteSpace(text)
                        ? ListEntries()
                              .Where(
                                  x =>
-                                 (x.FeatureName.Contains(text)) ||
-                                 (x.InterfaceName.Contains(text)) ||
-                                 (x.LibraryName.Contains(text)) ||
-                                 (x.FrameworkName.Contains(text)))
+                                 (x.FeatureName.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) ||
+                                 (x.InterfaceName.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) ||
+                                 (x.LibraryName.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0) ||
+                                 (x.FrameworkName.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0))
                        : ListEntries();
         }
 

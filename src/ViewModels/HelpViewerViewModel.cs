@@ -173,9 +173,8 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
                 bool typeMatching = false;
                 if (searchTypes.Length > 0)
                 {
-                    // Type comparison is exact and case-sensitive, while the name match ignores
-                    // case.
-                    typeMatching = searchTypes.Any(t => t == item.Type);
+                    // Types are compared ignoring case, as Reload groups them; so is the name.
+                    typeMatching = searchTypes.Any(t => string.Equals(t, item.Type, StringComparison.OrdinalIgnoreCase));
                 }
 
                 bool matching = nameMatching && typeMatching;
@@ -206,10 +205,9 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
 
         private void ShowDirectory()
         {
-            // Opening the panel does not stop the call below, so explorer still runs with whatever
-            // path is stored.
             if (string.IsNullOrEmpty(_optionViewModel.IndexFileName)) {
                 ShowModalPanel();
+                return;
             }
 
             var info = new CommandLineInfo("explorer.exe") {

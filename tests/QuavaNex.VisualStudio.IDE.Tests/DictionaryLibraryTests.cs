@@ -47,7 +47,7 @@ namespace QuavaNex.VisualStudio.IDE.Tests
 			Assert.Equal(new[] { "FeatB" }, _library.FilterEntries(new SearchInfo("IfaceB", SearchMode.OnInterface)).Select(e => e.FeatureName));
 			Assert.Equal(2, _library.FilterEntries(new SearchInfo("NET", SearchMode.OnFramework)).Count());
 			Assert.Equal(new[] { "featC" }, _library.FilterEntries(new SearchInfo("IfaceC", SearchMode.OnAny)).Select(e => e.FeatureName));
-			Assert.Empty(_library.FilterEntries(new SearchInfo("ifacec", SearchMode.OnAny)));
+			Assert.Equal(new[] { "featC" }, _library.FilterEntries(new SearchInfo("ifacec", SearchMode.OnAny)).Select(e => e.FeatureName));
 			Assert.Equal(4, _library.FilterEntries(new SearchInfo(" ", SearchMode.OnAny)).Count());
 		}
 	}

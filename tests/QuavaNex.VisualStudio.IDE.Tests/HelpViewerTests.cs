@@ -77,6 +77,11 @@ namespace QuavaNex.VisualStudio.IDE.Tests
 		public async Task ShowDirectoryStartsExplorerOnTheIndexFolder()
 		{
 			var viewer = NewViewer();
+			viewer.ShowDirectoryCommand.Execute(null);
+
+			Assert.True(viewer.IsIndexFileNameInvalid);
+			Assert.Null(_client.Info);
+
 			viewer.OptionViewModel.IndexFileName = _temp.Write("Doc/visidx.txt.htm", "");
 
 			viewer.ShowDirectoryCommand.Execute(null);

@@ -45,6 +45,11 @@ namespace QuavaNex.VisualStudio.IDE.Tests
 			_temp.Write("pre1/win_b64/code/dictionary/A.dic", "");
 			_temp.Write("pre1/win_b64/code/dictionary/B.dico", "");
 
+			var changed = 0;
+			_service.CurrentWorkspaceChanged += (sender, e) => changed++;
+			_service.SetWorkspace(new Workspace(Path.Combine(_temp.Path, "ws")));
+			Assert.Equal(1, changed);
+
 			Assert.Equal(new[] { "ws", "pre1", "pre2" }, _service.GetPrerequisites().Select(Path.GetFileName));
 			Assert.Equal(Path.Combine(_temp.Path, "pre1/Doc/generated/refman/visidx.txt.htm"), _service.GetIndex().FullName);
 

@@ -83,12 +83,12 @@ namespace QuavaNex.VisualStudio.IDE.Application.Local.Services
 		}
 
 		/// <summary>
-		/// Unlike the CurrentWorkspace setter, this does not raise CurrentWorkspaceChanged, so
-		/// subscribers are not told of the change.
+		/// Sets the workspace through the CurrentWorkspace setter, which raises
+		/// CurrentWorkspaceChanged, so subscribers are told of the change.
 		/// </summary>
 		public void SetWorkspace(Workspace workspace)
 		{
-			_workspace = workspace;
+			CurrentWorkspace = workspace;
 		}
 
 		/// <summary>
