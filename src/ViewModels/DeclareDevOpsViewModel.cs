@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using QuavaNex.VisualStudio.Common.Foundation;
 using QuavaNex.VisualStudio.IDE.Business.Shell.Model;
 using System.Xml.Serialization;
@@ -28,7 +30,17 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
 
         public string UnixUser { get; set; }
 
+        [XmlIgnore]
         public string UnixPassword { get; set; }
+
+        /// <summary>
+        /// The password as DevOps.xml holds it: encrypted for the current user, never in plain text.
+        /// </summary>
+        public string UnixPasswordProtected
+        {
+            get { return UnixPassword == null ? null : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(UnixPassword), null, DataProtectionScope.CurrentUser)); }
+            set { UnixPassword = value == null ? null : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser)); }
+        }
 
         public string packagingPath { get; set; }
 
@@ -46,10 +58,11 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
             // the previous one.
             if (File.Exists(filePath)) File.Delete(filePath);
 
-            StreamWriter streamWriter = new StreamWriter(filePath);
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(DeclareDevOpsViewModel));
-            xmlSerializer.Serialize(streamWriter, this);
-            streamWriter.Close();
+            using (StreamWriter streamWriter = new StreamWriter(filePath))
+            {
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(DeclareDevOpsViewModel));
+                xmlSerializer.Serialize(streamWriter, this);
+            }
         }
 
         public void Read()

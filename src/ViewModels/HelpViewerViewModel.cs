@@ -236,11 +236,11 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
             if (item == null)
                 return;
 
-            // The index path must be absolute here, since the Uri constructor takes it as a base
-            // address.
-            var uri = new Uri(new Uri(_optionViewModel.IndexFileName), item.Item.Uri);
             try
             {
+                // The index path must be absolute here, since the Uri constructor takes it as a base
+                // address; a relative path or a malformed link shows the error.
+                var uri = new Uri(new Uri(_optionViewModel.IndexFileName), item.Item.Uri);
                 _browserService.OpenUri(uri);
             }
             catch (Exception)

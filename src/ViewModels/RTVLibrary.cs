@@ -204,7 +204,9 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
                 (!string.IsNullOrWhiteSpace( text ))
                     ? ListEntries().Where(
                         x =>
-                            x.FrameworkName.Contains( text ) || x.BuildDate.Contains( text ) || x.FilePath.Contains( text )
+                            x.FrameworkName.IndexOf( text, StringComparison.OrdinalIgnoreCase ) >= 0 ||
+                            x.BuildDate.IndexOf( text, StringComparison.OrdinalIgnoreCase ) >= 0 ||
+                            x.FilePath.IndexOf( text, StringComparison.OrdinalIgnoreCase ) >= 0
                         )
                     : ListEntries();
         }

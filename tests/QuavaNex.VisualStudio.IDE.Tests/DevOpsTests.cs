@@ -41,7 +41,11 @@ namespace QuavaNex.VisualStudio.IDE.Tests
 
 			settings.ServiceList = new[] { "svc1", "svc2" };
 			settings.UnixPort = "22";
+			settings.UnixPassword = "pw-of-bob";
 			settings.Save();
+
+			// The password is kept, but never in plain text.
+			Assert.DoesNotContain("pw-of-bob", File.ReadAllText(Path.Combine(_workspace.Path, "ToolsData", "DevOps.xml")));
 
 			DeclareDevOpsViewModel saved;
 			using (var reader = new StreamReader(Path.Combine(_workspace.Path, "ToolsData", "DevOps.xml")))
@@ -52,6 +56,7 @@ namespace QuavaNex.VisualStudio.IDE.Tests
 			Assert.Equal(
 				new[] { "docker", "host1", "22", "bob", "/pkg/a=b", "linux_a64", "svc1" },
 				new[] { saved.VMType, saved.UnixComputer, saved.UnixPort, saved.UnixUser, saved.packagingPath, saved.OsTargeted, saved.CurrentService });
+			Assert.Equal("pw-of-bob", saved.UnixPassword);
 			Assert.Null(saved.ServiceList);
 		}
 
