@@ -38,8 +38,18 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
         /// </summary>
         public string UnixPasswordProtected
         {
-            get { return UnixPassword == null ? null : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(UnixPassword), null, DataProtectionScope.CurrentUser)); }
-            set { UnixPassword = value == null ? null : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser)); }
+            get
+            {
+                if (UnixPassword == null) return null;
+                var bytes = ProtectedData.Protect(Encoding.UTF8.GetBytes(UnixPassword), null, DataProtectionScope.CurrentUser);
+                return Convert.ToBase64String(bytes);
+            }
+            set
+            {
+                if (value == null) { UnixPassword = null; return; }
+                var bytes = ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser);
+                UnixPassword = Encoding.UTF8.GetString(bytes);
+            }
         }
 
         public string packagingPath { get; set; }
