@@ -156,7 +156,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.Services
             {
                  string idChain = "ERROR|";
                  // Field 1 of "ERROR|text" is the message text.
-                 return SearchChainsBeginingBy(idChain,1);
+                 return SearchChainsBeginningBy(idChain,1);
             }
         }
 
@@ -166,7 +166,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.Services
             {
                 var idChain = "STEP|";
                 // Field 2 of "STEP|index|text" is the step text; field 1 is the index.
-                return SearchChainsBeginingBy(idChain, 2);
+                return SearchChainsBeginningBy(idChain, 2);
             }
         }
 
@@ -178,17 +178,17 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.Services
         {
             get
             {
-                if (this._DisplayedChain == null)
+                if (this._displayedChain == null)
                 {
-                    var item = ErrorChain;
+                    var errors = ErrorChain;
 
-                    this._DisplayedChain = item != null && item.Count() > 0 ? item : this.HistoryChain;
+                    this._displayedChain = errors != null && errors.Count() > 0 ? errors : this.HistoryChain;
                 }
-                return this._DisplayedChain;
+                return this._displayedChain;
             }
-            set { this._DisplayedChain = value; }
+            set { this._displayedChain = value; }
         }
-        private IEnumerable<String> _DisplayedChain ;
+        private IEnumerable<String> _displayedChain ;
 
         /// <summary>
         /// Builds one entry per STEP, ERROR and ENDED line, in log order. NB_STEPS must come before
@@ -248,7 +248,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.Services
         /// Returns field pos of each line with the given prefix; lines with too few non-empty
         /// fields are skipped silently.
         /// </summary>
-        private IEnumerable<string> SearchChainsBeginingBy(string idChain, int pos)
+        private IEnumerable<string> SearchChainsBeginningBy(string idChain, int pos)
         {
             var lstOut = new List<string>();
             if (this.fileContent == null)

@@ -107,10 +107,10 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
             return lstOut;
         }
 
-        public DeployDevOpsViewModel(Workspace ws, String REsultPath)
+        public DeployDevOpsViewModel(Workspace ws, String resultPath)
         {
             this.workspace = ws;
-            this.resultFilePath = REsultPath;
+            this.resultFilePath = resultPath;
         }
 
     }

@@ -149,7 +149,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
         {
             IEnumerable<EntryViewModel> values = this.Documents
                 .SelectMany(x => x.Value.Entries.GroupBy(e => new { e.FeatureName, e.InterfaceName, e.LibraryName }).Select(g => g.First()),
-                  (y, z) => new EntryViewModel { FeatureName = z.FeatureName, InterfaceName = z.InterfaceName, LibraryName = z.LibraryName, FrameworkName = Path.GetFileNameWithoutExtension(y.Key) })
+                  (document, entry) => new EntryViewModel { FeatureName = entry.FeatureName, InterfaceName = entry.InterfaceName, LibraryName = entry.LibraryName, FrameworkName = Path.GetFileNameWithoutExtension(document.Key) })
                 .OrderBy(x => x.FeatureName).ThenBy(x => x.InterfaceName).ThenBy(x => x.LibraryName).ThenBy(x => x.FrameworkName);
             // The result is lazy and sorted again on every enumeration, so callers that read it
             // repeatedly should materialise it.

@@ -118,10 +118,10 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
             {
                 // A "yes" answer clears the path and closes the dialog with a false result; a "no"
                 // answer keeps the dialog open so the path can be corrected.
-                bool isValid =
+                bool cancelBrowse =
                     this._messageService.ShowYesNoQuestion(
                         "The path is invalid. Do you want to cancel the browse operation?");
-                if (isValid)
+                if (cancelBrowse)
                 {
                     this.BrowsePath = "";
                     var dialogResultArgs = new DialogResultEventArgs(false);

@@ -224,12 +224,12 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
             // build date from two documents still give two rows.
             return this.Documents
                 .SelectMany( x => x.Value.Entries.GroupBy( e => new { e.Framework, e.BuildDate, e.FilePath } ).Select( g => g.First() ),
-                    ( y, z ) => new RTVViewModel
+                    ( document, entry ) => new RTVViewModel
                     {
-                        BuildDate = z.BuildDate,
-                        FilePath = z.FilePath,
-                        FrameworkName = z.Framework,
-                        Selection = z.Selection 
+                        BuildDate = entry.BuildDate,
+                        FilePath = entry.FilePath,
+                        FrameworkName = entry.Framework,
+                        Selection = entry.Selection 
                     } )
                 .OrderBy( x => x.FilePath )
                 .ThenBy( x => x.FrameworkName )
