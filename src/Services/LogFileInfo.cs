@@ -154,9 +154,8 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.Services
         {
             get
             {
-                 string idChain = "ERROR|";
                  // Field 1 of "ERROR|text" is the message text.
-                 return SearchChainsBeginningBy(idChain,1);
+                 return SearchChainsBeginningBy("ERROR|", 1);
             }
         }
 
@@ -164,9 +163,8 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.Services
         {
             get
             {
-                var idChain = "STEP|";
                 // Field 2 of "STEP|index|text" is the step text; field 1 is the index.
-                return SearchChainsBeginningBy(idChain, 2);
+                return SearchChainsBeginningBy("STEP|", 2);
             }
         }
 

@@ -133,7 +133,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
 
 				// Lines are reported as each declaration finishes, so their order in Items need
 				// not follow the declaration order.
-				ParallelLoopResult result = Parallel.ForEach(declarations, options, (d) =>
+				Parallel.ForEach(declarations, options, (d) =>
 				{
 					var line = new LineDataModel
 					{

@@ -22,8 +22,9 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
 
         public IReadOnlyCollection<KeyValuePair<string, DictionaryDocument>> Documents
         {
-            // The cast never copies, so callers see later adds and removes through this same view.
-            get { return (IReadOnlyCollection<KeyValuePair<string, DictionaryDocument>>) this.DocumentsByName; }
+            // The dictionary itself is returned, never a copy, so callers see later adds and
+            // removes through this same view.
+            get { return this.DocumentsByName; }
         }
 
         public DictionaryLibrary()
@@ -147,13 +148,12 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
         /// </summary>
         public IEnumerable<EntryViewModel> ListEntries()
         {
-            IEnumerable<EntryViewModel> values = this.Documents
+            // The result is lazy and sorted again on every enumeration, so callers that read it
+            // repeatedly should materialise it.
+            return this.Documents
                 .SelectMany(x => x.Value.Entries.GroupBy(e => new { e.FeatureName, e.InterfaceName, e.LibraryName }).Select(g => g.First()),
                   (document, entry) => new EntryViewModel { FeatureName = entry.FeatureName, InterfaceName = entry.InterfaceName, LibraryName = entry.LibraryName, FrameworkName = Path.GetFileNameWithoutExtension(document.Key) })
                 .OrderBy(x => x.FeatureName).ThenBy(x => x.InterfaceName).ThenBy(x => x.LibraryName).ThenBy(x => x.FrameworkName);
-            // The result is lazy and sorted again on every enumeration, so callers that read it
-            // repeatedly should materialise it.
-            return values;
         }
 
         public IEnumerable<EntryViewModel> FilterEntries(SearchInfo searchInfo)

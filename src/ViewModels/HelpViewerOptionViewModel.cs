@@ -124,8 +124,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
                 if (cancelBrowse)
                 {
                     this.BrowsePath = "";
-                    var dialogResultArgs = new DialogResultEventArgs(false);
-                    OnRequestClose(dialogResultArgs);
+                    OnRequestClose(new DialogResultEventArgs(false));
                 }
             }
             else
@@ -133,8 +132,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
                 // The path is committed before the close request, so handlers of that event
                 // already see the new IndexFileName.
                 this.IndexFileName = this.BrowsePath;
-                var dialogResultArgs = new DialogResultEventArgs(true);
-                OnRequestClose(dialogResultArgs);
+                OnRequestClose(new DialogResultEventArgs(true));
             }
         }
 
@@ -143,8 +141,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
             // The path is cleared but IndexFileName is kept, so a cancel leaves the previously
             // saved value in place.
             this.BrowsePath = "";
-            var dialogResultArgs = new DialogResultEventArgs(false);
-            OnRequestClose(dialogResultArgs);
+            OnRequestClose(new DialogResultEventArgs(false));
         }
 
         protected virtual void OnRequestClose(DialogResultEventArgs dialogResult)

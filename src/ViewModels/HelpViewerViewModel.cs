@@ -134,7 +134,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
             _itemTypes.Clear();
             _itemTypes.AddRange(types);
 
-            // Search davailable items using the filters.
+            // Search available items using the filters.
             SearchText = null;
             Search();
         }
@@ -155,8 +155,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
                     searchName = searchName + "*";
                 }
             }
-            var checkedItemTypes = _itemTypes.Where(c => c.IsChecked == true).Select(c => c.Text).ToList();
-            var searchTypes = checkedItemTypes.ToArray();
+            var searchTypes = _itemTypes.Where(c => c.IsChecked).Select(c => c.Text).ToArray();
 
             var collection = CollectionViewSource.GetDefaultView(_items);
             collection.Filter = obj => {
@@ -177,9 +176,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
                     typeMatching = searchTypes.Any(t => string.Equals(t, item.Type, StringComparison.OrdinalIgnoreCase));
                 }
 
-                bool matching = nameMatching && typeMatching;
-
-                return matching;
+                return nameMatching && typeMatching;
             };
             // Counting through the view enumerates only items that pass the filter just set.
             FilterCount = collection.Cast<ItemDataModel>().Count();

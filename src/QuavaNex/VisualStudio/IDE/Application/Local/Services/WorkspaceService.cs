@@ -170,9 +170,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Local.Services
 
 			foreach (var directoryName in GetPrerequisites())
 			{
-				QuavaNex.VisualStudio.Common.Foundation.FileInfo path = null;
-
-                path = new QuavaNex.VisualStudio.Common.Foundation.FileInfo(Path.Combine(directoryName, "CAADoc\\Doc\\generated\\refman\\visidx.txt.htm"));
+				var path = new QuavaNex.VisualStudio.Common.Foundation.FileInfo(Path.Combine(directoryName, "CAADoc\\Doc\\generated\\refman\\visidx.txt.htm"));
 
 				if (path.Exists)
 				{
@@ -217,9 +215,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Local.Services
 			// kept, so earlier prerequisites take precedence. Grouping is by exact name, so names
 			// differing only in case stay separate. The query is lazy and runs again on each
 			// enumeration.
-			var distinct = files.GroupBy(file => file.Name).Select(g => g.First());
-
-			return distinct;
+			return files.GroupBy(file => file.Name).Select(g => g.First());
 		}
 
 		public event EventHandler CurrentWorkspaceChanged;
