@@ -215,7 +215,7 @@ namespace QuavaNex.VisualStudio.IDE.Application.Shell.ViewModels
         {
             // Selection is read from the document entries each time, not from rows handed out
             // earlier by ListEntries.
-            return ListEntries().Where( x => x.Selection == true );
+            return ListEntries().Where( x => x.Selection );
         }
 
         public IEnumerable<RTVViewModel> ListEntries()
